@@ -1,0 +1,79 @@
+using System;
+using System.Runtime.InteropServices;
+using System.IO;
+using System.Xml.Serialization;
+using System.Runtime.Serialization;
+
+namespace Welberix.OCR
+{
+    [Serializable]
+    public partial class ScanResult : ISerializable, IDisposable
+    {
+        private unsafe std_list* m_plstResult;
+
+        ~ScanResult()
+        {
+            Dispose(false);
+        }
+
+        private void dispose()
+        {
+            dispose_pre();
+        }
+
+        private unsafe void dispose_pre()
+        {
+            if (m_plstResult != null)
+            {
+                std_list* pptr = m_plstResult;
+                void* temporary;
+                if (pptr != null)
+                {
+                    temporary = Welberix.OCR.Module1.__Delete(pptr, 1u);
+                }
+                else
+                {
+                    temporary = null;
+                }
+                // Nulling the field keeps a second Dispose or the finalizer from passing the same
+                // list to __Delete again.
+                m_plstResult = null;
+            }
+        }
+
+        /// <summary>
+        /// The whole result is stored as one stream under the key "MainStream", so deserialization
+        /// must read that same key.
+        /// </summary>
+        public virtual void GetObjectData(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+        {
+            MemoryStream saveFile = null;
+            saveFile = new MemoryStream();
+            Save(saveFile);
+            info.AddValue("MainStream", saveFile);
+        }
+
+        /// <summary>
+        /// Both branches end in dispose_pre, so disposing and finalizing release the same native
+        /// list; the flag is marshaled as one byte.
+        /// </summary>
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        {
+            if (disposing)
+            {
+                dispose();
+            }
+            else
+            {
+                dispose_pre();
+            }
+        }
+
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+    }
+
+}
