@@ -37,6 +37,11 @@ namespace Welberix.Config {
 			xmlConfig.XmlResolver = null;
 			xmlConfig.LoadXml(strConfig);
 
+			// Password items are given back in plain text, the flag stripped.
+			foreach(XmlNode node in xmlConfig.SelectNodes("descendant::item[@name=\"Password\"]"))
+				if(node.InnerText.StartsWith(ENCRYPTION_FLAG))
+					node.InnerText = UnProtectData(node.InnerText.Substring(ENCRYPTION_FLAG.Length));
+
 			return xmlConfig.OuterXml;
 
 		}
@@ -45,10 +50,11 @@ namespace Welberix.Config {
 			//encrypt password nodes
 			XmlNodeList nodes = xmlConfig.SelectNodes("descendant::item[@name=\"Password\"]");
 
-			// Each save prefixes the protected text with the flag, so a node that already holds
-			// protected text is protected again.
+			// Each save prefixes the protected text with the flag; a node that already carries the
+			// flag holds protected text and is left as it is.
 			foreach(XmlNode node in nodes)
-				node.InnerText = ENCRYPTION_FLAG + ProtectData(node.InnerText);
+				if(!node.InnerText.StartsWith(ENCRYPTION_FLAG))
+					node.InnerText = ENCRYPTION_FLAG + ProtectData(node.InnerText);
 
 			//write out updated file
 			StreamWriter strmConfig = new StreamWriter(m_strConfigFilePath, false);

@@ -60,7 +60,7 @@ namespace Welberix.Search.Data {
 
 			DSFileTableAdapters.FileCacheDataTableAdapter	adFileCacheData = new DSFileTableAdapters.FileCacheDataTableAdapter();
 
-			DSFile.FileCacheDataDataTable					tableFileCacheData = adFileCacheData.GetDataByName( (int) DataTrans.DataType.OCR_RESULT, strFile, strPath );
+			DSFile.FileCacheDataDataTable					tableFileCacheData = adFileCacheData.GetDataByName( (int) CacheDataType.OCRResult, strFile, strPath );
 
 			// Unlike getCacheText, a missing entry here returns null.
 			if ( 0 >= tableFileCacheData.Rows.Count )	{
@@ -107,7 +107,7 @@ namespace Welberix.Search.Data {
 
 			// The lookup uses rowFile.FileId, which for a new file exists only in memory, so the
 			// query finds no row and a new one is added.
-			DSFile.FileCacheDataDataTable					tableFileCacheData = adFileCacheData.GetData( rowFile.FileId, (int) DataTrans.DataType.OCR_RESULT );
+			DSFile.FileCacheDataDataTable					tableFileCacheData = adFileCacheData.GetData( rowFile.FileId, (int) CacheDataType.OCRResult );
 			DSFile.FileCacheDataRow							rowFileCacheData;
 
 			if ( 0 == tableFileCacheData.Rows.Count )	{
@@ -115,7 +115,7 @@ namespace Welberix.Search.Data {
 				rowFileCacheData = tableFileCacheData.NewFileCacheDataRow();
 
 				rowFileCacheData.FileId = rowFile.FileId;
-				rowFileCacheData.FileCacheDataTypeCd = (int) DataTrans.DataType.OCR_RESULT;
+				rowFileCacheData.FileCacheDataTypeCd = (int) CacheDataType.OCRResult;
 
 				tableFileCacheData.AddFileCacheDataRow( rowFileCacheData );
 			}

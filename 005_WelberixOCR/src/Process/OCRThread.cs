@@ -1,12 +1,9 @@
 using System.IO;
 using System.Threading;
 
-using OCRCLRLib;
 
 using Welberix;
-using StringUtil = Welberix.Search.Core.StringUtil;
 
-using Welberix.OCR.Shared;
 using Welberix.Search.UI;
 
 

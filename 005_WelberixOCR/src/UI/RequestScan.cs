@@ -3,12 +3,9 @@ using System.Windows.Forms;
 
 #pragma warning disable 0436 //(conflicts with imported type),
 
-using OCRCLRLib;
 
 using Welberix;
-using StringUtil		= Welberix.Search.Core.StringUtil;
 
-using Welberix.OCR.Shared;
 using Welberix.OCR.Process;
 using Welberix.Search.UI;
 
