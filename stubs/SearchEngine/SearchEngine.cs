@@ -12,14 +12,13 @@ namespace Welberix.Search.Core
 	public delegate void ProgressEventHandler(object source, ProgressArgs e);
 
 	/// <summary>
-	/// What to look for: file name patterns separated by ';', the folder to look in (and its
-	/// subfolders when SubFolders is set) and the words that a file's text must hold.
+	/// What to look for: file name patterns separated by ';', the folder to look in with its
+	/// subfolders, and the words that a file's text must hold.
 	/// </summary>
 	public class SearchCriteria
 	{
 		public string FileName = "*";
 		public string LookIn = "";
-		public bool SubFolders = true;
 		public string ContainingText = "";
 	}
 
@@ -130,8 +129,9 @@ namespace Welberix.Search.Core
 						found.Add(new SearchResultItem(System.IO.Path.GetFileName(strFile), strFolder));
 				if (found.Count > 0 && OnFileFound != null)
 					OnFileFound(this, new FileFoundArgs(found));
-				if (criteria.SubFolders)
-					foreach (string strSub in Directory.GetDirectories(strFolder))
+				// Linked folders are not followed: a link back up the tree would never end.
+				foreach (string strSub in Directory.GetDirectories(strFolder))
+					if ((File.GetAttributes(strSub) & FileAttributes.ReparsePoint) == 0)
 						searchFolder(criteria, strSub);
 			}
 			catch (UnauthorizedAccessException)

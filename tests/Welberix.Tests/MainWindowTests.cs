@@ -79,6 +79,8 @@ namespace Welberix.Tests
 			File.WriteAllText(Path.Combine(strFolder, "a.png"), "");
 			File.WriteAllText(Path.Combine(strFolder, "sub", "b.png"), "");
 			File.WriteAllText(Path.Combine(strFolder, "c.txt"), "");
+			// A link back up the tree is not followed.
+			System.Diagnostics.Process.Start("ln", "-s .. " + Path.Combine(strFolder, "sub", "up")).WaitForExit();
 
 			Assert.Equal(new[] { "a.png", "b.png" }, Search(strFolder, "*.png", ""));
 			Assert.Empty(Search(Path.Combine(strFolder, "sub"), "*.txt", ""));

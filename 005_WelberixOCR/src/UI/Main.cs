@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading;
 using System.Windows.Forms;
 using Welberix.OCR.Process;
 using Welberix.Search.Core;
@@ -18,6 +19,7 @@ namespace Welberix.OCR.UI
 		private bool m_bContentsSearch = false;
 		private FileIconImageList m_icons = new FileIconImageList();
 		private int m_nProgressHeight;
+		private Queue<MethodInvoker> m_queueUI = new Queue<MethodInvoker>();
 
 		public Main()
 		{
@@ -37,17 +39,35 @@ namespace Welberix.OCR.UI
 
 		/// <summary>
 		/// Runs an event of the given search on the UI thread, unless a newer search has replaced it
-		/// or the window is gone.
+		/// or the window is gone. Events run in the order they came: Mono's BeginInvoke does not
+		/// always keep it, so each call only asks the UI thread to run what is queued.
 		/// </summary>
 		private void showOnUI( SearchMgr search, MethodInvoker action )
 		{
-			if ( IsHandleCreated && !IsDisposed )
+			lock ( m_queueUI )
 			{
-				BeginInvoke( new MethodInvoker( delegate
+				m_queueUI.Enqueue( delegate
 				{
 					if ( search == m_search )
 						action();
-				} ) );
+				} );
+			}
+			if ( IsHandleCreated && !IsDisposed )
+				BeginInvoke( new MethodInvoker( runQueued ) );
+		}
+
+		private void runQueued()
+		{
+			while ( true )
+			{
+				MethodInvoker action;
+				lock ( m_queueUI )
+				{
+					if ( m_queueUI.Count == 0 )
+						return;
+					action = m_queueUI.Dequeue();
+				}
+				action();
 			}
 		}
 
@@ -78,9 +98,13 @@ namespace Welberix.OCR.UI
 				SearchResult[] found = listFound.ToArray();
 				showOnUI( search, delegate { addResults( found ); } );
 			};
+			// Progress comes for every folder: only the latest is shown, with one update pending at
+			// a time, so the window keeps answering.
+			string strProgress = null;
 			search.OnProgress += delegate( ProgressArgs args )
 			{
-				showOnUI( search, delegate { statusSearch.Text = "Searching: " + args.Folder; } );
+				if ( Interlocked.Exchange( ref strProgress, args.Folder ) == null )
+					showOnUI( search, delegate { statusSearch.Text = "Searching: " + Interlocked.Exchange( ref strProgress, null ); } );
 			};
 			search.OnOCRProgress += delegate( string strProgress )
 			{
@@ -122,14 +146,17 @@ namespace Welberix.OCR.UI
 
 		private void addResults( SearchResult[] found )
 		{
-			foreach ( SearchResult result in found )
+			DataGridViewRow[] rows = new DataGridViewRow[ found.Length ];
+			for ( int i = 0; i < found.Length; i++ )
 			{
 				// The row carries its result before it is added, since adding it can select it.
-				DataGridViewRow row = new DataGridViewRow();
-				row.CreateCells( gridResults, m_icons.getFileIconImage( result.FileName ), result.FileName, result.Path );
-				row.Tag = result;
-				gridResults.Rows.Add( row );
+				rows[ i ] = new DataGridViewRow();
+				rows[ i ].Cells.Add( new DataGridViewImageCell() { Value = m_icons.getFileIconImage( found[ i ].FileName ) } );
+				rows[ i ].Cells.Add( new DataGridViewTextBoxCell() { Value = found[ i ].FileName } );
+				rows[ i ].Cells.Add( new DataGridViewTextBoxCell() { Value = found[ i ].Path } );
+				rows[ i ].Tag = found[ i ];
 			}
+			gridResults.Rows.AddRange( rows );
 		}
 
 		private void gridResults_SelectionChanged( object sender, EventArgs e )
