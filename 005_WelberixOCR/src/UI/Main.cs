@@ -106,9 +106,9 @@ namespace Welberix.OCR.UI
 				if ( Interlocked.Exchange( ref strProgress, args.Folder ) == null )
 					showOnUI( search, delegate { statusSearch.Text = "Searching: " + Interlocked.Exchange( ref strProgress, null ); } );
 			};
-			search.OnOCRProgress += delegate( string strProgress )
+			search.OnOCRProgress += delegate( string strOCRProgress )
 			{
-				showOnUI( search, delegate { statusOCR.Text = strProgress; } );
+				showOnUI( search, delegate { statusOCR.Text = strOCRProgress; } );
 			};
 			search.SearchFinished += delegate
 			{
