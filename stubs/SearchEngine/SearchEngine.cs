@@ -134,7 +134,7 @@ namespace Welberix.Search.Core
 					if ((File.GetAttributes(strSub) & FileAttributes.ReparsePoint) == 0)
 						searchFolder(criteria, strSub);
 			}
-			catch (UnauthorizedAccessException)
+			catch (Exception e) when (e is UnauthorizedAccessException || e is ArgumentException || e is DirectoryNotFoundException)
 			{
 			}
 		}

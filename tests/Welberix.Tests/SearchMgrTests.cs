@@ -57,5 +57,13 @@ namespace Welberix.Tests
 
 			Assert.InRange(found.Count, 1, 1000);
 		}
+
+		[Fact]
+		public void AFolderThatDoesNotExistFinishesWithNoFiles()
+		{
+			string strFolder = Path.Combine(Images.NewFolder(), "no-such-folder");
+
+			Assert.Empty(Run(new SearchMgr(new SearchCriteria { FileName = "*", LookIn = strFolder }, null)));
+		}
 	}
 }
