@@ -115,8 +115,10 @@ namespace Welberix.Config {
 							if(strOrder != null)
 								intOrder = Convert.ToInt32(strOrder);
 							// Steps onto the element's text child; an empty item yields an empty
-							// or whitespace value rather than its text.
-							xmlData.Read();
+							// or whitespace value rather than its text, and a self-closing one has
+							// no child to step onto.
+							if(!xmlData.IsEmptyElement)
+								xmlData.Read();
 							m_dsRefData.RefData.AddRefDataRow(strSection, strKey, xmlData.Value, intOrder);
 							break;
 
@@ -133,7 +135,8 @@ namespace Welberix.Config {
 							if(strOrder != null)
 								intOrder = Convert.ToInt32(strOrder);
 
-							xmlData.Read();
+							if(!xmlData.IsEmptyElement)
+								xmlData.Read();
 							m_dsRefData.RefData.AddRefDataRow(strSection, strKey, xmlData.Value, intOrder);
 							break;
 
@@ -159,6 +162,7 @@ namespace Welberix.Config {
 				// Config files are always resolved relative to this assembly's folder, never the
 				// working directory.
 				string strPath = strApplicationDir + "\\" + strConfigFile;
+				m_strPath = strPath;
 
 				if(System.IO.File.Exists(strPath)) {
 					ConfigMgr mgrConfig = new ConfigMgr(strPath);

@@ -26,6 +26,13 @@ namespace Welberix.Tests
 			Assert.Equal(new[] { ".png", ".tif" }, data.GetMultiValueData("S", "Ext"));
 			// The section comes back by its order attribute; items without one count as 0.
 			Assert.Equal(new[] { "On", "Count", "Name", "Ext", "Ext" }, data.GetSection("S").Select(r => r.Key));
+
+			// A self-closing item or value holds an empty value, and the element after it still counts.
+			data.LoadXMLString("<section name=\"T\"><item name=\"None\"/><item name=\"Next\">x</item>" +
+				"<multivalueitem name=\"M\"><value/><value>y</value></multivalueitem></section>");
+			Assert.Equal("", data.GetStringValue("T", "None"));
+			Assert.Equal("x", data.GetStringValue("T", "Next"));
+			Assert.Equal(new[] { "", "y" }, data.GetMultiValueData("T", "M"));
 		}
 
 		[Fact]
