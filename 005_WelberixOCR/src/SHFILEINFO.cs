@@ -10,7 +10,7 @@ namespace Welberix.OCR
 	public struct SHFILEINFO
 	{
 		public System.IntPtr hIcon;                      // out: icon
-		public System.IntPtr iIcon;                      // out: icon index
+		public System.Int32 iIcon;                       // out: icon index
 		public System.UInt32 dwAttributes;              // out: SFGAO_ flags
 		/// <summary>
 		/// Fixed-size inline buffers of 260 and 80 characters, as the native structure declares.

@@ -6,6 +6,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Welberix.OCR;
 using Welberix.OCR.Process;
+using Welberix.Search.Core;
 using Xunit;
 
 namespace Welberix.Tests
@@ -62,6 +63,32 @@ namespace Welberix.Tests
 				Assert.InRange(nProgress, 1, 99);
 				Assert.Null(scan.Result);
 			}
+		}
+
+		[Fact]
+		public void AWorkerWhoseProcessIsGoneFailsTheItemOnceAndEnds()
+		{
+			// The helper for this id dies once ready, leaving its running marker behind.
+			string strId = Guid.NewGuid().ToString();
+			string strMarker = Path.Combine(Path.GetTempPath(), IPC.getServerChannel(strId) + ".running");
+			System.Diagnostics.Process proc = StartOCRProcess(strId);
+			while (!File.Exists(strMarker))
+				Thread.Sleep(50);
+			proc.Kill();
+			proc.WaitForExit();
+
+			OCRThread thread = new OCRThread(strId);
+			SearchResult item = new SearchResult(new SearchResultItem("a.png", Images.NewFolder()));
+			SearchResult itemLeft = item;
+			int nFinished = 0;
+			thread.OCRFinished += (t, i, r) => { nFinished++; itemLeft = t.OCRItem; t.quit(); };
+			thread.scanItem(item);
+			Task run = Task.Run(() => thread.runOCR());
+
+			Assert.True(run.Wait(60000));
+			Assert.Equal(1, nFinished);
+			Assert.Null(itemLeft);
+			File.Delete(strMarker);
 		}
 
 		[Fact]

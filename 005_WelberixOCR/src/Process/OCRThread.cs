@@ -148,6 +148,9 @@ namespace Welberix.OCR.Process
 			}
 			catch
 			{
+				// A scan that throws is reported as failed, not left started.
+				if(itemScan.isBeingScanned())
+					itemScan.scanFinished(false);
 			}
 
 			lock(m_lock)
@@ -162,12 +165,12 @@ namespace Welberix.OCR.Process
 					{}
 
 					m_engineScan = null;
-
-					// Clearing the item and the signal together stops runOCR from scanning the
-					// same item again.
-					m_itemToOCR = null;
-					m_waitStartScan.Reset();
 				}
+
+				// Clearing the item and the signal together stops runOCR from scanning the
+				// same item again, even when no engine could be created.
+				m_itemToOCR = null;
+				m_waitStartScan.Reset();
 			}
 
 			// send back to the ocr manager who will display the result

@@ -196,11 +196,12 @@ namespace Welberix.OCR.Process
                 int nThreadsToAdd = m_nMaxThreads - getRunningCount();
                 if ((nThreadsToAdd > 0) && (getWaitingCount() > 0))
                 {
-                    // Locks are always taken in this order: running, then waiting or free. Keep
-                    // the same order elsewhere to avoid deadlock.
-                    lock (m_listRunning)
+                    // Locks are always taken in this order: waiting, then running, then free, as
+                    // addOCRRequest's handlers take running while it holds waiting. Keep the same
+                    // order elsewhere to avoid deadlock.
+                    lock (m_listWaiting)
                     {
-                        lock (m_listWaiting)
+                        lock (m_listRunning)
                         {
                             while ((m_listWaiting.Count > 0) && (m_bQuit == false))
                             {

@@ -28,8 +28,9 @@ namespace Welberix.OCR.Process
 		#endregion
 
 		/// <summary>
-		/// Each queue is locked on itself; checkLists nests the found-list lock inside the
-		/// search-queue lock, so code taking both must keep that order.
+		/// Each queue is locked on itself; checkLists nests the search-queue lock inside the
+		/// to-OCR lock and the found-list lock inside the search-queue lock, so code taking two
+		/// must keep that order.
 		/// </summary>
 		private Queue<SearchResult> m_listToOCR = new Queue<SearchResult>();//items waiting to be OCRed
 		private Queue<SearchResult > m_listToSearch = new Queue<SearchResult>();// need to be searched
@@ -74,19 +75,18 @@ namespace Welberix.OCR.Process
 		}
 
 		/// <summary>
-		/// The worker thread starts before the monitor exists, so checkLists can run while
-		/// m_monitorOCR is still null.
+		/// The monitor exists before the worker thread starts, so checkLists always has one.
 		/// </summary>
 		public void start()
 		{
 			Thread thrd = new Thread(new ThreadStart(this.runSearch));
-			thrd.Start ();
 
 			m_monitorOCR = new OCRThreadMonitor();
 			m_monitorOCR.OCRFinished += new OCRThreadMonitor.OCRItemEventHandler(m_monitorOCR_OCRFinished);
 			m_monitorOCR.OCRStarted += new OCRThreadMonitor.OCRItemEventHandler(m_monitorOCR_OCRStarted);
 			m_monitorOCR.OCRRequest += new OCRThreadMonitor.OCRItemEventHandler(m_monitorOCR_OCRRequest);
 
+			thrd.Start ();
 		}
 
 		private void m_monitorOCR_OCRRequest(OCRThreadMonitor monitor, SearchResult itemOCRing)
@@ -317,7 +317,10 @@ namespace Welberix.OCR.Process
 					if (o.isCached())
 					{
 						//no need to OCR cached items, simply send to search queue
-						this.m_listToSearch.Enqueue(o);
+						lock(this.m_listToSearch)
+						{
+							this.m_listToSearch.Enqueue(o);
+						}
 					}
 					else
 					{

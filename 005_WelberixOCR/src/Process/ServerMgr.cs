@@ -68,9 +68,15 @@ namespace Welberix.OCR.Process
 			{				
 				Type type = typeof( TessOCRProcess );
 				// Creates a remote object at the server URL only to ask the process to shut down
-				// before the channel is removed.
-				TessOCRProcess proc = (TessOCRProcess)Activator.CreateInstance( type, null, new object[] { new UrlAttribute( IPC.getServerURL( m_strId ) ) } );
-				proc.ShutDownProcess();
+				// before the channel is removed; a process already gone has nothing to shut down.
+				try
+				{
+					TessOCRProcess proc = (TessOCRProcess)Activator.CreateInstance( type, null, new object[] { new UrlAttribute( IPC.getServerURL( m_strId ) ) } );
+					proc.ShutDownProcess();
+				}
+				catch
+				{
+				}
 				ChannelServices.UnregisterChannel( m_channel );
 			}
 		}

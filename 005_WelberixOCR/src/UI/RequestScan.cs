@@ -111,6 +111,12 @@ namespace Welberix.OCR.UI
 			{
 				components.Dispose();
 			}
+			// The item outlives the panel, so the panel stops listening to it.
+			if(disposing)
+			{
+				m_item.OCRStarted	-= new SearchResult.OCREventHandler(item_OCRStarted);
+				m_item.OCRFinished	-= new SearchResult.OCREventHandler(item_OCRFinished);
+			}
 			base.Dispose(disposing);
 		}
 
