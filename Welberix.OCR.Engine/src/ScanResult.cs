@@ -18,25 +18,16 @@ namespace Welberix.OCR
 
         private void dispose()
         {
-            dispose_pre();
+            releaseNative();
         }
 
-        private unsafe void dispose_pre()
+        private unsafe void releaseNative()
         {
             if (m_plstResult != null)
             {
-                std_list* pptr = m_plstResult;
-                void* temporary;
-                if (pptr != null)
-                {
-                    temporary = Welberix.OCR.Module1.__Delete(pptr, 1u);
-                }
-                else
-                {
-                    temporary = null;
-                }
+                NativeMethods.Delete(m_plstResult);
                 // Nulling the field keeps a second Dispose or the finalizer from passing the same
-                // list to __Delete again.
+                // list to Delete again.
                 m_plstResult = null;
             }
         }
@@ -47,14 +38,13 @@ namespace Welberix.OCR
         /// </summary>
         public virtual void GetObjectData(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
         {
-            MemoryStream saveFile = null;
-            saveFile = new MemoryStream();
+            MemoryStream saveFile = new MemoryStream();
             Save(saveFile);
             info.AddValue("MainStream", saveFile);
         }
 
         /// <summary>
-        /// Both branches end in dispose_pre, so disposing and finalizing release the same native
+        /// Both branches end in releaseNative, so disposing and finalizing release the same native
         /// list; the flag is marshaled as one byte.
         /// </summary>
         protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
@@ -65,7 +55,7 @@ namespace Welberix.OCR
             }
             else
             {
-                dispose_pre();
+                releaseNative();
             }
         }
 

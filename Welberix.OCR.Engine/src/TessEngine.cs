@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 namespace Welberix.OCR
 {
     /// <summary>
-    /// Both the finalizer and Dispose reach dispose_pre, so the native engine and loader are
+    /// Both the finalizer and Dispose reach releaseNative, so the native engine and loader are
     /// released even if Dispose is never called.
     /// </summary>
     public class TessEngine : IDisposable
@@ -20,39 +20,21 @@ namespace Welberix.OCR
 
         private void dispose()
         {
-            dispose_pre();
+            releaseNative();
         }
 
-        private unsafe void dispose_pre()
+        private unsafe void releaseNative()
         {
             if (m_pptrEngine != null)
             {
-                boost_engine_ptr* pptr = m_pptrEngine;
-                void* temporary1;
-                if (pptr != null)
-                {
-                    temporary1 = Welberix.OCR.Module1.__Delete(pptr, 1u);
-                }
-                else
-                {
-                    temporary1 = null;
-                }
+                NativeMethods.Delete(m_pptrEngine);
                 // Clearing the field makes a repeated Dispose or a later finalizer run skip this
-                // pointer rather than pass it to __Delete twice.
+                // pointer rather than pass it to Delete twice.
                 m_pptrEngine = null;
             }
             if (m_pptrLoader != null)
             {
-                boost_loader_ptr* pptr = m_pptrLoader;
-                void* temporary3;
-                if (pptr != null)
-                {
-                    temporary3 = Welberix.OCR.Module1.__Delete(pptr, 1u);
-                }
-                else
-                {
-                    temporary3 = null;
-                }
+                NativeMethods.Delete(m_pptrLoader);
                 m_pptrLoader = null;
             }
         }
@@ -65,7 +47,7 @@ namespace Welberix.OCR
             }
             else
             {
-                dispose_pre();
+                releaseNative();
             }
         }
 
@@ -85,11 +67,11 @@ namespace Welberix.OCR
         public unsafe TessEngine()
         {
             m_cancel = (cancelThis, words) => m_bCancel;
-            m_pptrEngine = Module1.New<boost_engine_ptr>();
-            m_pptrEngine->api = Module1.TessBaseAPICreate();
-            m_pptrEngine->monitor = Module1.TessMonitorCreate();
-            Module1.TessMonitorSetCancelFunc(m_pptrEngine->monitor, m_cancel);
-            Module1.TessBaseAPIInit3(m_pptrEngine->api, null, "eng");
+            m_pptrEngine = NativeMethods.New<boost_engine_ptr>();
+            m_pptrEngine->api = NativeMethods.TessBaseAPICreate();
+            m_pptrEngine->monitor = NativeMethods.TessMonitorCreate();
+            NativeMethods.TessMonitorSetCancelFunc(m_pptrEngine->monitor, m_cancel);
+            NativeMethods.TessBaseAPIInit3(m_pptrEngine->api, null, "eng");
         }
 
         /// <summary>
@@ -97,27 +79,27 @@ namespace Welberix.OCR
         /// </summary>
         public unsafe ScanResult Scan(string path)
         {
-            IntPtr pix = Module1.pixRead(path);
+            IntPtr pix = NativeMethods.pixRead(path);
             if (pix == IntPtr.Zero)
                 return null;
 
             if (m_pptrLoader != null)
-                Module1.__Delete(m_pptrLoader, 1u);
-            m_pptrLoader = Module1.New<boost_loader_ptr>();
+                NativeMethods.Delete(m_pptrLoader);
+            m_pptrLoader = NativeMethods.New<boost_loader_ptr>();
             m_pptrLoader->pix = pix;
 
-            Module1.TessBaseAPISetImage2(m_pptrEngine->api, pix);
-            if (Module1.TessBaseAPIRecognize(m_pptrEngine->api, m_pptrEngine->monitor) != 0 || m_bCancel)
+            NativeMethods.TessBaseAPISetImage2(m_pptrEngine->api, pix);
+            if (NativeMethods.TessBaseAPIRecognize(m_pptrEngine->api, m_pptrEngine->monitor) != 0 || m_bCancel)
                 return null;
 
-            std_list* list = Module1.New<std_list>();
-            list->text = Module1.TessBaseAPIGetUTF8Text(m_pptrEngine->api);
+            std_list* list = NativeMethods.New<std_list>();
+            list->text = NativeMethods.TessBaseAPIGetUTF8Text(m_pptrEngine->api);
             return new ScanResult(list);
         }
 
         public unsafe int GetProgress()
         {
-            return Module1.TessMonitorGetProgress(m_pptrEngine->monitor);
+            return NativeMethods.TessMonitorGetProgress(m_pptrEngine->monitor);
         }
 
         public void Cancel()

@@ -25,7 +25,7 @@ namespace Welberix.OCR
     [return: MarshalAs(UnmanagedType.U1)]
     internal delegate bool TessCancelFunc(IntPtr cancelThis, int words);
 
-    internal static unsafe class Module1
+    internal static unsafe class NativeMethods
     {
         const string Tess = "libtesseract.so.5";
         const string Lept = "liblept.so.5";
@@ -49,26 +49,23 @@ namespace Welberix.OCR
             return (T*)Marshal.AllocHGlobal(sizeof(T));
         }
 
-        public static void* __Delete(boost_engine_ptr* p, uint count)
+        public static void Delete(boost_engine_ptr* p)
         {
             TessBaseAPIDelete(p->api);
             TessMonitorDelete(p->monitor);
             Marshal.FreeHGlobal((IntPtr)p);
-            return null;
         }
 
-        public static void* __Delete(boost_loader_ptr* p, uint count)
+        public static void Delete(boost_loader_ptr* p)
         {
             pixDestroy(ref p->pix);
             Marshal.FreeHGlobal((IntPtr)p);
-            return null;
         }
 
-        public static void* __Delete(std_list* p, uint count)
+        public static void Delete(std_list* p)
         {
             TessDeleteText(p->text);
             Marshal.FreeHGlobal((IntPtr)p);
-            return null;
         }
     }
 }
