@@ -20,8 +20,6 @@ namespace Welberix.Config {
 		}
 
 		public ConfigMgr(string strConfigFilePath) {
-			m_strConfigFilePath = "";
-
 			m_strConfigFilePath = strConfigFilePath;
 		}
 

@@ -18,7 +18,7 @@ namespace Welberix.Search.Data {
 
 			DSFileTableAdapters.FileTableAdapter	adFile = new DSFileTableAdapters.FileTableAdapter();
 
-			int		nRet = (int) adFile.DoesCacheEntryExist( strFile, strPath, dtLastModified );
+			int		nRet = adFile.DoesCacheEntryExist( strFile, strPath, dtLastModified );
 
 			return nRet > 0;
 		}

@@ -73,7 +73,7 @@ namespace Welberix.Search.Data
 
 					// computing the requested table id : subtract the number of requested ids from the current(next) id
 
-					id = (int) (nextIdent - nRequestedIds);
+					id = nextIdent - nRequestedIds;
 
 					trans.Commit();
 
@@ -98,10 +98,10 @@ namespace Welberix.Search.Data
 
 			if ( rgNewRowToAssignId.Length > 0 )	{
 
-				// 3. ask for ids
+				// ask for ids
 				int				newId = getNextId( tableAssign, rgNewRowToAssignId.Length );
 
-				// 4. put them in the rows
+				// put them in the rows
 				foreach ( DataRow row in rgNewRowToAssignId )	{
 					row[ colIdColumn ] = newId;
 

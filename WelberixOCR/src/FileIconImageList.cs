@@ -66,7 +66,7 @@ namespace Welberix.OCR
 	public class FileIconImageList
 	{
         private Dictionary<string, int> m_mapIcons = new Dictionary<string, int>();
-        private ImageList m_listFileIcons = new ImageList();
+        private ImageList m_listFileIcons;
 
         public FileIconImageList()
         {

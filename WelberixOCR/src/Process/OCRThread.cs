@@ -133,7 +133,7 @@ namespace Welberix.OCR.Process
 					// A scan cut short by quit is treated as no result, so partial text is never
 					// stored.
 					if(m_bQuit)
-						result =  null;
+						result = null;
 
 					// needs to be consistent to the scan
 					if(result != null)
@@ -142,7 +142,7 @@ namespace Welberix.OCR.Process
 					}
 
 					// scan done!
-					itemScan.scanFinished(result != null ? true : false);
+					itemScan.scanFinished(result != null);
 				}
 
 			}
