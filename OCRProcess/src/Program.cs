@@ -35,8 +35,8 @@ namespace OCRProcess
 
             public void init(string strUniqueId)
             {
-                BinaryServerFormatterSinkProvider b = new BinaryServerFormatterSinkProvider();
-                b.TypeFilterLevel = TypeFilterLevel.Full;
+                BinaryServerFormatterSinkProvider serverProvider = new BinaryServerFormatterSinkProvider();
+                serverProvider.TypeFilterLevel = TypeFilterLevel.Full;
 
 
                 Hashtable idProperties = new Hashtable();
@@ -48,7 +48,7 @@ namespace OCRProcess
                     idProperties["authorizedGroup"] = identity.Name;
                 }
 
-                m_channelServer = new IpcServerChannel(idProperties, b);
+                m_channelServer = new IpcServerChannel(idProperties, serverProvider);
                 ChannelServices.RegisterChannel(m_channelServer,false); 
 
          
@@ -66,10 +66,10 @@ namespace OCRProcess
 
 
                 Console.WriteLine("Starting: " + strUniqueId);
-                EventWaitHandle m_WaitEvent = Welberix.OCR.IPC.getServerRunningEvent(strUniqueId);
+                EventWaitHandle eventRunning = Welberix.OCR.IPC.getServerRunningEvent(strUniqueId);
 
-                InitChannels i = new InitChannels();
-                i.init(strUniqueId);
+                InitChannels channels = new InitChannels();
+                channels.init(strUniqueId);
 
                 Process.GetCurrentProcess().PriorityClass = ProcessPriorityClass.BelowNormal;
 
@@ -83,7 +83,7 @@ namespace OCRProcess
 
                 Welberix.OCR.TessOCR.CreateNewObject += TessOCR_CreateNewObject;
 
-                m_WaitEvent.Set();
+                eventRunning.Set();
                 Console.WriteLine("Ready");
 
                 while (bQuit == false)
@@ -101,7 +101,7 @@ namespace OCRProcess
                 }
 
                 Console.WriteLine("Closing");
-                i.shutDown();
+                channels.shutDown();
 
                 Console.WriteLine("Shutdown");
             }

@@ -152,9 +152,9 @@ namespace Welberix.Config {
 
 		public void LoadConfig(string strConfigFile) {
 
-			string mAssemblyPath = Assembly .GetExecutingAssembly().Location;
-			if(mAssemblyPath.Length > 0) {
-				FileInfo objFileInfo = new System.IO.FileInfo(mAssemblyPath);
+			string strAssemblyPath = Assembly.GetExecutingAssembly().Location;
+			if(strAssemblyPath.Length > 0) {
+				FileInfo objFileInfo = new System.IO.FileInfo(strAssemblyPath);
 				string strApplicationDir = objFileInfo.DirectoryName;
 
 				// Config files are always resolved relative to this assembly's folder, never the

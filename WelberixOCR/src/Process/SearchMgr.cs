@@ -310,22 +310,22 @@ namespace Welberix.OCR.Process
 			{
 				while (this.m_listToOCR.Count > 0)
 				{
-					SearchResult o = this.m_listToOCR.Dequeue();
+					SearchResult itemToOCR = this.m_listToOCR.Dequeue();
 
 					// Cached items skip recognition and are searched within this same pass,
 					// because the search queue is drained next.
-					if (o.isCached())
+					if (itemToOCR.isCached())
 					{
 						//no need to OCR cached items, simply send to search queue
 						lock(this.m_listToSearch)
 						{
-							this.m_listToSearch.Enqueue(o);
+							this.m_listToSearch.Enqueue(itemToOCR);
 						}
 					}
 					else
 					{
 						//send this to the OCR monitor
-						m_monitorOCR.addOCRRequest(o);
+						m_monitorOCR.addOCRRequest(itemToOCR);
 					}
 				}
 			}
@@ -396,9 +396,9 @@ namespace Welberix.OCR.Process
 				{				
 					foreach (SearchResultItem  item in e.FoundItems)
 					{
-						SearchResult o = new SearchResult(item);
+						SearchResult result = new SearchResult(item);
 
-						m_listToOCR.Enqueue(o);
+						m_listToOCR.Enqueue(result);
 					}
 				}
 			}
@@ -408,9 +408,9 @@ namespace Welberix.OCR.Process
 				{
 					foreach (SearchResultItem  item in e.FoundItems)
 					{
-						SearchResult o = new SearchResult(item);
+						SearchResult result = new SearchResult(item);
 
-						this.m_listFound.Add(o);
+						this.m_listFound.Add(result);
 					}
 					
 				}
