@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.InteropServices;
 using System.IO;
 using System.Xml.Serialization;
 using System.Runtime.Serialization;
@@ -45,9 +44,9 @@ namespace Welberix.OCR
 
         /// <summary>
         /// Both branches end in releaseNative, so disposing and finalizing release the same native
-        /// list; the flag is marshaled as one byte.
+        /// list.
         /// </summary>
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        protected virtual void Dispose(bool disposing)
         {
             if (disposing)
             {
